@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class CDeadLight : MonoBehaviour
@@ -20,6 +21,22 @@ public class CDeadLight : MonoBehaviour
         Vector3 pos = transform.position;
         pos.y = CGameController.Instance().cube.transform.position.y;
         transform.position = pos;
+    }
+
+    /// <summary>
+    /// After a short warning the light raises a water pole at its x, then removes itself.
+    /// </summary>
+    public void StartLight()
+    {
+        StartCoroutine(LightUp());
+    }
+
+    IEnumerator LightUp()
+    {
+        yield return new WaitForSeconds(1f);
+        fs();
+        yield return new WaitForSeconds(0.5f);
+        ft();
     }
 
     void fs()

@@ -487,6 +487,7 @@ public partial class CGameController:MonoBehaviour
 		{
 			Camera.main.DOShakePosition(0.2f, 1f, 4, 30f);
 			cam.GetComponent<CCamFollow>().enabled = false;
+			isDeadInHacker = state == "hacker";
 			state = "over";
 			cube.canControl = false;
 			StartCoroutine(ShowDeadMenus());

@@ -25,6 +25,9 @@ public class CHackerModeControl : MonoBehaviour {
 
     public void StartTheMode()
     {
+        CGameController.Instance().cube.transform.position = startPoint.position;
+        ShuffleLevel();
+        Camera.main.GetComponent<CCamFollow>().hasLowestPoint = false;
     }
 
     /// <summary>

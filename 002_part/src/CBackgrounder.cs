@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CBackgrounder : MonoBehaviour
+{
+	public string bgType = string.Empty;
+}

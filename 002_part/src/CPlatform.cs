@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CPlatform : MonoBehaviour
+{
+	public bool isMeat;
+	public bool isBouncingPlatform;
+}

@@ -1,0 +1,56 @@
+// Test helpers: each test starts the game as the host does, on the engine stand-in, from fresh saved data.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+    public static CGameController Start(int selectedChar = 0, int coins = 0, int bestScore = 0, int seed = 7)
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        Data.selectedChar = selectedChar;
+        Data.coins = coins;
+        Data.bestScore = bestScore;
+        Random.InitState(seed);
+        Input.acceleration = Vector3.zero;
+        GameScene.Start();
+        return CGameController.Instance();
+    }
+
+    public static PlayerData Data { get { return PersistentSingleton<CLogicController>.Instance.playerData; } }
+    public static CGameController Game { get { return CGameController.Instance(); } }
+    public static CCube Cube { get { return Game.cube; } }
+
+    public static void Frames(int n) { GameScene.Run(n); }
+    public static void Seconds(float s) { GameScene.Run((int)(s * 60)); }
+    public static void Tap(string path, string method) { GameObject.Find(path).SendMessage(method); }
+    public static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
+    public static string Text(string path) { return Find<UnityEngine.UI.Text>(path).text; }
+
+    public static object Field(object o, string name)
+    {
+        return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+    }
+
+    public static object Call(object o, string name, params object[] args)
+    {
+        return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+    }
+
+    /// <summary>Launches from the start line and runs until the cube has come to rest on a platform in the game.</summary>
+    public static void Launch()
+    {
+        for (int i = 0; i < 600 && !(Game.state == "game" && Cube.GetComponent<Rigidbody2D>().velocity.y == 0 && Cube.OnFloor()); i++) Frames(1);
+        Assert.Equal("game", Game.state);
+    }
+
+    /// <summary>Sets the cube down, still, at a point.</summary>
+    public static void Put(float x, float y)
+    {
+        Cube.transform.position = new Vector3(x, y, 0);
+        Cube.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+    }
+}
