@@ -25,4 +25,127 @@ public class RunTests
         Assert.Equal(new Vector3(0.016f, -0.031f, 0), Play.Cube.myBody.localPosition);
         Assert.Equal(0, Engine.errors);
     }
+
+    [Fact]
+    public void StartLineHintShowsAfterTenSecondsWhileTheCubeWaits()
+    {
+        Play.Start();
+        Play.Cube.GetComponent<Rigidbody2D>().isKinematic = true;
+        Play.Put(0, 10);
+        Transform hint = Play.Game.startLine.GetComponent<CStartLine>().hintWords;
+        Play.Seconds(9);
+        Assert.False(hint.gameObject.activeSelf);
+        Play.Seconds(2);
+        Assert.True(hint.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LaunchBoostsTheCubeAndTheFirstFloorStartsTheGame()
+    {
+        Play.Start();
+        while (Play.Game.state == "begin") Play.Frames(1);
+        Assert.Equal("start_boost", Play.Game.state);
+        Assert.Equal(36f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y);
+        Play.Frames(10);
+        Assert.True(GameObject.Find("UI/up") != null);
+        Play.Launch();
+        Assert.True(Play.Game.deadFollow.isFollowing);
+        Assert.True(GameObject.Find("UI/up") == null);
+    }
+
+    [Fact]
+    public void HeadStartLaunchesHigher()
+    {
+        Play.Start(selectedChar: 19);
+        while (Play.Game.state == "begin") Play.Frames(1);
+        Assert.Equal(50.4f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y, 3);
+    }
+
+    [Fact]
+    public void TiltAndButtonsSteerWithADeadZone()
+    {
+        Play.Start();
+        Play.Launch();
+        Rigidbody2D rb = Play.Cube.GetComponent<Rigidbody2D>();
+        Input.acceleration = new Vector3(0.2f, 0, 0);
+        Play.Frames(3);
+        Assert.Equal(2.5f, rb.velocity.x, 3);
+        Input.acceleration = new Vector3(0.015f, 0, 0);
+        Play.Frames(3);
+        Assert.Equal(0f, rb.velocity.x);
+        Input.acceleration = Vector3.zero;
+        Play.Tap("MainCamera", "LeftSpeedButtonDown");
+        Play.Frames(2);
+        Assert.Equal(-5f, rb.velocity.x);
+    }
+
+    [Fact]
+    public void JumpAndDoubleJumpPlayTheCharactersSoundsAndLandingResetsThem()
+    {
+        Play.Start(selectedChar: 2);
+        Play.Launch();
+        List<string> loaded = new List<string>();
+        System.Func<string, System.Type, Object> loader = Engine.assetLoader;
+        Engine.assetLoader = (path, type) => { loaded.Add(path); return loader(path, type); };
+        Play.Tap("MainCamera", "JumpCube");
+        Assert.Equal(12f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y);
+        Play.Frames(10);
+        Play.Tap("MainCamera", "JumpCube");
+        Play.Frames(10);
+        Play.Tap("MainCamera", "JumpCube");
+        Assert.Equal(new[] { "CH2_firstjump", "CH2_twojump" }, loaded);
+        Assert.Equal(2, Play.Cube.currentJumpTime);
+        Play.Launch();
+        Assert.True(Play.Cube.CanJump());
+        Assert.Equal(0, Play.Cube.currentJumpTime);
+    }
+
+    [Fact]
+    public void ClimbingRaisesTheScoreAndStylesAndFallingEndsTheRun()
+    {
+        Play.Start();
+        Play.Launch();
+        int score = Play.Game.gameScore;
+        for (int i = 0; i < 5; i++)
+        {
+            Play.Put(0, Play.Cube.transform.position.y + 9);
+            Play.Frames(1);
+        }
+        Assert.Equal(Mathf.FloorToInt(Play.Cube.transform.position.y - 1), Play.Game.gameScore);
+        Assert.True(Play.Game.gameScore > score + 40);
+        Assert.Equal("blue", Play.Game.toReplaceState);
+        Assert.Equal(4f, Play.Game.GetComponent<ROCallTimer>().targetTimeMax);
+        Play.Frames(60);
+        Transform backgrounds = GameObject.Find("SceneObjects/Background").transform;
+        Transform newest = backgrounds.GetChild(backgrounds.childCount - 1);
+        Assert.Equal("blue0", newest.Find("Wall").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("blue", newest.GetComponent<CBackgrounder>().bgType);
+        Assert.True(GameObject.Find("SceneObjects/Levels").transform.GetChild(0).position.y > score);
+        Play.Put(0, Play.Cube.transform.position.y - 40);
+        Play.Frames(2);
+        Assert.Equal("over", Play.Game.state);
+        Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
+    public void TrainingWaitsForAJumpAtEachStepThenStartsTheGame()
+    {
+        Play.Start();
+        Play.Frames(1);
+        Play.Tap("MainCamera", "StartTraining");
+        Text text = Play.Game.trainingTransform.trainText;
+        Assert.Equal("train_wait_action", Play.Game.state);
+        Assert.False(Play.Game.startLine.gameObject.activeSelf);
+        Assert.True(GameObject.Find("UI/GameButtons") == null);
+        List<string> lines = new List<string> { text.text };
+        for (int i = 0; i < 2; i++)
+        {
+            Play.Tap("MainCamera", "JumpCube");
+            lines.Add(text.text);
+        }
+        Assert.Equal(new[] { "TRAIN_TILT", "TRAIN_JUMP", "TRAIN_DOUBLE_JUMP" }, lines);
+        Play.Tap("MainCamera", "JumpCube");
+        Assert.Equal("game", Play.Game.state);
+        Assert.False(Play.Game.trainingTransform.gameObject.activeSelf);
+    }
 }
