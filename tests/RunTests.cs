@@ -33,7 +33,10 @@ public class RunTests
         Play.Cube.GetComponent<Rigidbody2D>().isKinematic = true;
         Play.Put(0, 10);
         Transform hint = Play.Game.startLine.GetComponent<CStartLine>().hintWords;
+        Play.Frames(6);
+        Assert.NotEqual(0.2f, Play.Game.startLine.position.y);
         Play.Seconds(9);
+        Assert.Equal(0.2f, Play.Game.startLine.position.y);
         Assert.False(hint.gameObject.activeSelf);
         Play.Seconds(2);
         Assert.True(hint.gameObject.activeSelf);
