@@ -127,9 +127,7 @@ public class ItemTests
         foreach (int score in new[] { 9, 10, 11, 40, 60, 80, 129, 130, 145, 160, 175, 190 })
         {
             Play.Game.gameScore = score;
-            Play.Game.CheckAndCreateItem();
-            if (Play.Field(Play.Game, "lastItem") != null) created.Add(score);
-            typeof(CGameController).GetField("lastItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Play.Game, null);
+            if (NewItem() != null) created.Add(score);
         }
         Assert.Equal(new[] { 10, 40, 60, 80, 130, 160, 190 }, created);
         int[] choco = Kinds(2), beer = Kinds(18), syako = Kinds(14), cube = Kinds(0);
@@ -140,19 +138,26 @@ public class ItemTests
         Assert.DoesNotContain(0, cube);
     }
 
-    // Items of each kind (blackhole, rocket, helmet, none) made at score 10 by a character's skill.
-    static int[] Kinds(int selectedChar, int tries = 80)
+    // The item that CheckAndCreateItem makes, if any; the next call may make another.
+    static Transform NewItem()
+    {
+        Play.Game.CheckAndCreateItem();
+        Transform item = (Transform)Play.Field(Play.Game, "lastItem");
+        typeof(CGameController).GetField("lastItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Play.Game, null);
+        return item;
+    }
+
+    // Items of each kind (blackhole, rocket, helmet, none) made at score 10 by a character's skill, in 80 tries.
+    static int[] Kinds(int selectedChar)
     {
         Play.Start(selectedChar: selectedChar);
         Play.Frames(5);
         int[] kinds = new int[4];
         Play.Game.gameScore = 10;
-        for (int i = 0; i < tries; i++)
+        for (int i = 0; i < 80; i++)
         {
-            Play.Game.CheckAndCreateItem();
-            Transform item = (Transform)Play.Field(Play.Game, "lastItem");
+            Transform item = NewItem();
             kinds[item == null ? 3 : item.GetComponent<CBlackholeItem>() ? 0 : item.GetComponent<CFlyHole>() ? 1 : 2]++;
-            typeof(CGameController).GetField("lastItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Play.Game, null);
         }
         return kinds;
     }

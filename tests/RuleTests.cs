@@ -79,13 +79,7 @@ public class RuleTests
         }
         Screen.width = 1080;
         Screen.height = 1920;
-        Assert.Equal(new[] { 0.56f / 0.75f, 200 * 0.56f / 0.75f, 1, 200 }, seen, new Near());
-    }
-
-    class Near : IEqualityComparer<float>
-    {
-        public bool Equals(float a, float b) { return System.Math.Abs(a - b) < 1e-3; }
-        public int GetHashCode(float f) { return 0; }
+        Assert.Equal(new[] { 0.747f, 149.333f, 1, 200 }, seen.Select(v => (float)System.Math.Round(v, 3)));
     }
 
     [Fact]

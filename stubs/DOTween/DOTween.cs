@@ -135,8 +135,6 @@ namespace DG.Tweening
         readonly List<float> times = new List<float>();
         readonly List<object> items = new List<object>();
 
-        internal Sequence() { ease = Ease.Linear; }
-
         public Sequence Append(Tween t)
         {
             DOTween.Tweens.Remove(t);

@@ -70,8 +70,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool ignoreListenerVolume, isPlaying;
-        public void Play() { isPlaying = true; }
+        public bool ignoreListenerVolume;
+        public void Play() { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 

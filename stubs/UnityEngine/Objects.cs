@@ -149,7 +149,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -175,7 +174,7 @@ namespace UnityEngine
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             if ((object)parentT != null) parentT.children.Remove(this);
-            parentT = (object)p == null ? null : p;
+            parentT = p;
             if ((object)p != null) p.children.Add(this);
             position = pos;
             rotation = rot;

@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1, mass = 1, angularVelocity;
+        public float gravityScale = 1, angularVelocity;
         public bool isKinematic;
         [NonSerialized] Vector2 force;
         [NonSerialized] float torque;
@@ -27,8 +27,8 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
-                angularVelocity += torque / mass * Mathf.Rad2Deg * dt;
+                velocity += (Physics2D.gravity * gravityScale + force) * dt;
+                angularVelocity += torque * Mathf.Rad2Deg * dt;
                 transform.position += (Vector3)(velocity * dt);
                 if (angularVelocity != 0) rotation += angularVelocity * dt;
             }
@@ -88,7 +88,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
@@ -189,7 +188,6 @@ namespace UnityEngine
                 {
                     hit.collider = c;
                     hit.distance = enter;
-                    hit.point = origin + direction * enter;
                 }
             }
             if (hit.collider == null) hit.distance = 0;
