@@ -10,11 +10,7 @@ public class SA_Singleton<T> where T : class, new()
     public static T instance { get { return single ?? (single = new T()); } }
 }
 
-public class ISN_Singleton<T> where T : class, new()
-{
-    static T single;
-    public static T instance { get { return single ?? (single = new T()); } }
-}
+public class ISN_Singleton<T> : SA_Singleton<T> where T : class, new() { }
 
 public class UM_InAppProduct
 {
