@@ -190,11 +190,16 @@ namespace DG.Tweening
 
         internal static T Add<T>(T tween) where T : Tween { Tweens.Add(tween); return tween; }
 
+        internal static TweenerCore<float> Float(object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        {
+            return Add(new TweenerCore<float>(target, getter, setter, endValue, duration, Interpolation.Float, (a, b) => a + b));
+        }
+
         public static Sequence Sequence() { return Add(new Sequence()); }
 
         public static TweenerCore<float> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Add(new TweenerCore<float>(null, getter, setter, endValue, duration, Interpolation.Float, (a, b) => a + b));
+            return Float(null, getter, setter, endValue, duration);
         }
 
         public static TweenerCore<string> To(DOGetter<string> getter, DOSetter<string> setter, string endValue, float duration)
@@ -249,7 +254,7 @@ namespace DG.Tweening
 
         public static TweenerCore<float> DOMoveY(this Transform t, float end, float duration)
         {
-            return DOTween.Add(new TweenerCore<float>(t, () => t.position.y, y => { Vector3 p = t.position; p.y = y; t.position = p; }, end, duration, Interpolation.Float, (a, b) => a + b));
+            return DOTween.Float(t, () => t.position.y, y => { Vector3 p = t.position; p.y = y; t.position = p; }, end, duration);
         }
 
         public static TweenerCore<Vector3> DOScale(this Transform t, Vector3 end, float duration)
@@ -284,7 +289,7 @@ namespace DG.Tweening
 
         public static TweenerCore<float> DOFade(this SpriteRenderer sr, float end, float duration)
         {
-            return DOTween.Add(new TweenerCore<float>(sr, () => sr.color.a, a => { Color c = sr.color; c.a = a; sr.color = c; }, end, duration, Interpolation.Float, null));
+            return DOTween.Float(sr, () => sr.color.a, a => { Color c = sr.color; c.a = a; sr.color = c; }, end, duration);
         }
 
         /// <summary>Stops the tweens of this target.</summary>

@@ -76,17 +76,20 @@ namespace UnityEngine
             errors = 0;
         }
 
-        static List<MonoBehaviour> Live(bool started)
+        // The enabled components of type T on active objects.
+        internal static List<T> Live<T>() where T : Component
         {
-            List<MonoBehaviour> live = new List<MonoBehaviour>();
+            List<T> live = new List<T>();
             foreach (GameObject go in objects)
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
-                    {
-                        MonoBehaviour mb = c as MonoBehaviour;
-                        if ((object)mb != null && !mb.destroyed && mb.enabled && mb.awoken && mb.started == started) live.Add(mb);
-                    }
+                        if (c is T && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) live.Add((T)c);
             return live;
+        }
+
+        static List<MonoBehaviour> Live(bool started)
+        {
+            return Live<MonoBehaviour>().FindAll(mb => mb.awoken && mb.started == started);
         }
 
         static void Each(string message)

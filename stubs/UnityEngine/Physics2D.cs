@@ -98,22 +98,12 @@ namespace UnityEngine
         const float TouchGap = 0.01f, LandingGap = 0.1f;
         static HashSet<KeyValuePair<Collider2D, Collider2D>> contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
 
-        static List<T> Live<T>() where T : Component
-        {
-            List<T> live = new List<T>();
-            foreach (GameObject go in Engine.objects)
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) live.Add((T)c);
-            return live;
-        }
-
         internal static void Step(float dt)
         {
-            List<Collider2D> colliders = Live<Collider2D>();
+            List<Collider2D> colliders = Engine.Live<Collider2D>();
             HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
             List<KeyValuePair<Collider2D, Collider2D>> begun = new List<KeyValuePair<Collider2D, Collider2D>>();
-            foreach (Rigidbody2D body in Live<Rigidbody2D>())
+            foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
             {
                 float y = body.transform.position.y;
                 body.Step(dt);
@@ -166,7 +156,7 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             RaycastHit2D hit = new RaycastHit2D { distance = float.MaxValue };
-            foreach (Collider2D c in Live<Collider2D>())
+            foreach (Collider2D c in Engine.Live<Collider2D>())
             {
                 if ((layerMask & (1 << c.go.layer)) == 0) continue;
                 Bounds b = c.bounds;
