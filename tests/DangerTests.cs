@@ -41,11 +41,9 @@ public class DangerTests
             Vector3 at = Play.Cube.transform.position;
             if (fork)
             {
-                GameObject f = new GameObject("Fork", typeof(PolygonCollider2D), typeof(CFork));
-                f.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.2f, -0.2f), new Vector2(0.2f, 0.2f) };
-                f.GetComponent<CFork>().bone = new GameObject("Bone").transform;
-                f.GetComponent<CFork>().Stab(at + new Vector3(3, 0, 0), at);
-                Play.Seconds(1);
+                Vector3 f = Play.Above<CFork>().transform.position;
+                Play.Put(f.x, f.y);
+                Play.Frames(2);
             }
             else
             {
@@ -131,7 +129,12 @@ public class DangerTests
             Play.Game.deadTimes = cases[i][2];
             Play.Game.GameOver();
             Play.Seconds(0.7f);
-            if (GameObject.Find("UI/GameOverMenu") != null) { seen[i] = "over"; continue; }
+            if (GameObject.Find("UI/GameOverMenu") != null)
+            {
+                seen[i] = "over";
+                Assert.NotNull(GameScene.Tap("UI", "RelifeButtonTapped"));
+                continue;
+            }
             seen[i] = Play.Text("UI/RelifeMenu/Price");
             Play.Tap("UI", "RelifeButtonTapped");
             seen[i] += " " + Play.Data.coins;

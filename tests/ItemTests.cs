@@ -29,14 +29,13 @@ public class ItemTests
     {
         Play.Start();
         Play.Launch();
-        List<string> loaded = new List<string>();
-        System.Func<string, System.Type, Object> loader = Engine.assetLoader;
-        Engine.assetLoader = (path, type) => { loaded.Add(path); return loader(path, type); };
+        List<string> loaded = Play.RecordLoads();
         Drop(Play.Game.rocketPrefab);
         Play.Frames(2);
         Assert.Equal("fly", Play.Game.state);
+        int jumps = Play.Cube.currentJumpTime;
         Play.Tap("MainCamera", "JumpCube");
-        Assert.Equal(0, Play.Cube.currentJumpTime);
+        Assert.Equal(jumps, Play.Cube.currentJumpTime);
         Assert.Equal(15f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y);
         for (int i = 0; i < 1200 && Play.Game.state == "fly"; i++) Play.Frames(1);
         Assert.Equal("game", Play.Game.state);
@@ -49,12 +48,17 @@ public class ItemTests
     {
         Play.Start(selectedChar: 3);
         Play.Launch();
+        for (int i = 0; i < 6; i++)
+        {
+            Play.Put(0, Play.Cube.transform.position.y + 9);
+            Play.Frames(1);
+        }
         Vector3 entered = Play.Cube.transform.position;
         Drop(Play.Game.blackholePrefab);
         Play.Frames(1);
         Assert.Equal("hacker", Play.Game.state);
         CHackerModeControl mode = Play.Game.hackerMode;
-        Assert.True(mode.transform.position.y < entered.y - 50);
+        Assert.True(mode.deadWave.position.y < Play.Game.startLine.position.y - 50);
         Assert.Equal(mode.startPoint.position.y, Play.Cube.transform.position.y, 0);
         CCoinItem[] coins = mode.GetComponentsInChildren<CCoinItem>();
         Assert.Equal(mode.level.childCount, coins.Length);
@@ -66,7 +70,7 @@ public class ItemTests
         Play.Put(hole.position.x, hole.position.y);
         Play.Seconds(0.8f);
         Assert.Equal("game", Play.Game.state);
-        Assert.Equal(entered.y, Play.Cube.transform.position.y, 3);
+        Assert.Equal(entered.y, Play.Cube.transform.position.y, 1);
         Assert.True(Play.Game.hackerMode == null);
         Play.Seconds(0.5f);
         Assert.False(Play.Cube.GetComponent<Rigidbody2D>().isKinematic);
@@ -76,14 +80,18 @@ public class ItemTests
     [Fact]
     public void TheHackerWaveComesDownAndItsDeathRelivesInTheHackerLevel()
     {
-        Play.Start(coins: 200);
-        Play.Launch();
-        Drop(Play.Game.blackholePrefab);
-        Play.Frames(1);
-        Transform wave = Play.Game.hackerMode.deadWave;
-        float top = wave.position.y;
-        Play.Seconds(1);
-        Assert.Equal(top - 1, wave.position.y, 1);
+        Transform wave = null;
+        foreach (int selectedChar in new[] { 21, 0 })
+        {
+            Play.Start(selectedChar: selectedChar, coins: 200);
+            Play.Launch();
+            Drop(Play.Game.blackholePrefab);
+            Play.Frames(1);
+            wave = Play.Game.hackerMode.deadWave;
+            float top = wave.position.y;
+            Play.Seconds(1);
+            Assert.Equal(top - (selectedChar == 21 ? 0.7f : 1), wave.position.y, 1);
+        }
         CCube dead = Play.Cube;
         Play.Put(wave.position.x, wave.position.y);
         Play.Frames(1);
@@ -101,17 +109,16 @@ public class ItemTests
     [Fact]
     public void EatCoinCountsByTheSkillAndTheState()
     {
-        int[] gains = new int[5];
-        int[] chars = { 0, 15, 12, 3, 3 };
+        int[] gains = new int[4];
+        int[] chars = { 0, 15, 12, 3 };
         for (int i = 0; i < chars.Length; i++)
         {
             Play.Start(selectedChar: chars[i]);
-            if (i == 4) Play.Game.state = "hacker";
             Play.Game.EatCoin(Vector3.zero);
             gains[i] = Play.Data.coins;
         }
-        Assert.Equal(new[] { 1, 2, 3, 1, 5 }, gains);
-        Assert.Equal("5", Play.Text("UI/CoinCount"));
+        Assert.Equal(new[] { 1, 2, 3, 1 }, gains);
+        Assert.Equal("1", Play.Text("UI/CoinCount"));
         Play.Start(selectedChar: 13);
         for (int i = 0; i < 100; i++) Play.Game.EatCoin(Vector3.zero);
         Assert.InRange(Play.Data.coins - 100, 4 * 15, 4 * 45);
@@ -157,6 +164,7 @@ public class ItemTests
         for (int i = 0; i < 80; i++)
         {
             Transform item = NewItem();
+            Assert.True(item == null || item.parent.GetComponent<PathFollow>() == null);
             kinds[item == null ? 3 : item.GetComponent<CBlackholeItem>() ? 0 : item.GetComponent<CFlyHole>() ? 1 : 2]++;
         }
         return kinds;

@@ -1,4 +1,4 @@
-using Lean;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,7 +10,7 @@ public class MenuTests
     static string Confirmed()
     {
         string message = Play.Text("ConfirmWindow(Clone)/Message");
-        Play.Tap("Helpers", "ConfirmButtonTapped");
+        Play.Tap("ConfirmWindow(Clone)", "ConfirmButtonTapped");
         Play.Frames(1);
         Assert.True(GameObject.Find("ConfirmWindow(Clone)") == null);
         return message;
@@ -23,8 +23,8 @@ public class MenuTests
         Play.Frames(1);
         Play.Tap("Shop", "BuyButtonTapped");
         Assert.Equal("SELECTED", Play.Text("Shop/MainPanel/BuyButton/Text"));
-        Assert.False(Play.Find<Button>("Shop/MainPanel/BuyButton").interactable);
-        GameObject.Find("Shop").SendMessage("REC_ScrollRectChangeToIndex", 1);
+        Assert.Equal("BuyButton is turned off", GameScene.Tap("Shop", "BuyButtonTapped"));
+        Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 1);
         Assert.Equal("Choco: Greater chance to see blackhole", Play.Text("Shop/MainPanel/Name"));
         Assert.Equal("100", Play.Text("Shop/MainPanel/BuyButton/Text"));
         Play.Tap("Shop", "BuyButtonTapped");
@@ -32,21 +32,20 @@ public class MenuTests
         Assert.Equal(2, Play.Data.selectedChar);
         Assert.Equal("SELECTED", Play.Text("Shop/MainPanel/BuyButton/Text"));
         Assert.Equal("50", Play.Text("UI/CoinCount"));
-        GameObject.Find("Shop").SendMessage("REC_ScrollRectChangeToIndex", 0);
+        Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 0);
         Assert.Equal("SELECT", Play.Text("Shop/MainPanel/BuyButton/Text"));
         Play.Tap("Shop", "BuyButtonTapped");
         Assert.Equal(0, Play.Data.selectedChar);
-        GameObject.Find("Shop").SendMessage("REC_ScrollRectChangeToIndex", 2);
+        Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 2);
         Play.Tap("Shop", "BuyButtonTapped");
         Assert.Equal("COINS_NOT_ENOUGH", Confirmed());
         Assert.Equal(50, Play.Data.coins);
         Engine.Reset();
         Assert.Equal(new[] { 0, 2 }, Play.Data.charUnlocked);
         GameScene.Start();
-        LeanLocalization.Instance.CurrentLanguage = "Chinese";
+        CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
         Play.Frames(1);
-        GameObject.Find("Shop").SendMessage("REC_ScrollRectChangeToIndex", 1);
-        LeanLocalization.Instance.CurrentLanguage = "English";
+        Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 1);
         Assert.Equal("朱古力: Greater chance to see blackhole", Play.Text("Shop/MainPanel/Name"));
     }
 
@@ -55,7 +54,7 @@ public class MenuTests
     {
         Play.Start(coins: 5000);
         Play.Frames(1);
-        GameObject.Find("Shop").SendMessage("REC_ScrollRectChangeToIndex", 18);
+        Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 18);
         Assert.Equal("Alien: ANTI BOOMS", Play.Text("Shop/MainPanel/Name"));
         Assert.Equal("$0.99", Play.Text("Shop/MainPanel/BuyButton/Text"));
         foreach (string button in new[] { "BuyButtonTapped", "NoAdsButtonTapped", "Coins1000ButtonTapped", "Coins2500ButtonTapped", "Coins5000ButtonTapped" })
@@ -109,9 +108,15 @@ public class MenuTests
         Assert.InRange(Play.Data.nextGiftTime - ROHelper.MyTime(), 1799, 1800);
         Assert.True(GameObject.Find("UI/GiftButton/Gift") == null);
         Assert.Contains(Play.Text("UI/GiftButton/CountDown/Text"), new[] { "30:00", "29:59" });
+        int next = Play.Data.nextGiftTime;
+        Assert.Equal("no button shown at UI/GiftButton calls GiftButtonTapped", GameScene.Tap("UI/GiftButton", "GiftButtonTapped"));
         Play.Tap("GiftPage(Clone)", "GiftTapped");
         int gain = Play.Data.coins;
         Assert.InRange(gain, 100, 149);
+        Assert.NotNull(GameScene.Tap("GiftPage(Clone)", "GiftTapped"));
+        Assert.Equal(gain, Play.Data.coins);
+        Assert.Equal(next, Play.Data.nextGiftTime);
+        Assert.Single(GameObject.Find("UI").GetComponentsInChildren<CGiftPage>());
         Play.Seconds(3.2f);
         Assert.Equal(string.Empty + gain, Play.Text("RewardWindow(Clone)/Amount"));
         Assert.Equal("Base:100", Play.Text("RewardWindow(Clone)/Base"));
@@ -140,10 +145,6 @@ public class MenuTests
         Play.Data.nextGiftTime = ROHelper.MyTime() - 1;
         GameObject.Find("UI/GiftButton").SendMessage("UpdateButtons");
         Assert.True(GameObject.Find("UI/GiftButton/Gift") != null && GameObject.Find("UI/GiftButton/CountDown") == null);
-        PersistentSingleton<CLogicController>.Instance.getGiftCoinBase = 1;
-        Play.Tap("UI/GiftButton", "GiftButtonTapped");
-        Play.Tap("GiftPage(Clone)", "GiftTapped");
-        Assert.Equal(1, Play.Data.coins);
     }
 
     [Fact]

@@ -1,4 +1,7 @@
 // Test helpers: each test starts the game as the host does, on the engine stand-in, from fresh saved data.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -16,6 +19,7 @@ static class Play
         Data.bestScore = bestScore;
         Random.InitState(seed);
         Input.acceleration = Vector3.zero;
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         GameScene.Start();
         return CGameController.Instance();
     }
@@ -26,7 +30,8 @@ static class Play
 
     public static void Frames(int n) { GameScene.Run(n); }
     public static void Seconds(float s) { GameScene.Run((int)(s * 60)); }
-    public static void Tap(string path, string method) { GameObject.Find(path).SendMessage(method); }
+    /// <summary>A player's tap through the host, which must deliver it.</summary>
+    public static void Tap(string path, string method, object value = null) { Assert.Null(GameScene.Tap(path, method, value)); }
     public static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
     public static string Text(string path) { return Find<UnityEngine.UI.Text>(path).text; }
 
@@ -40,11 +45,34 @@ static class Play
         return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
     }
 
-    /// <summary>Launches from the start line and runs until the cube has come to rest on a platform in the game.</summary>
+    /// <summary>The paths that Resources.Load is asked for from now on.</summary>
+    public static List<string> RecordLoads()
+    {
+        List<string> loaded = new List<string>();
+        System.Func<string, System.Type, Object> loader = Engine.assetLoader;
+        Engine.assetLoader = (path, type) => { loaded.Add(path); return loader(path, type); };
+        return loaded;
+    }
+
+    /// <summary>Jumps from the ground into the start line, then runs until the cube has come to rest on a platform in the game.</summary>
     public static void Launch()
     {
+        if (Game.state == "begin") Jump();
         for (int i = 0; i < 600 && !(Game.state == "game" && Cube.GetComponent<Rigidbody2D>().velocity.y == 0 && Cube.OnFloor()); i++) Frames(1);
         Assert.Equal("game", Game.state);
+    }
+
+    /// <summary>The player's jump, a tap on the screen; the first frame runs before it if none has.</summary>
+    public static void Jump()
+    {
+        if (Time.time == 0) Frames(1);
+        Tap("MainCamera", "JumpCube");
+    }
+
+    /// <summary>The placed part of type T in the level sections that lies nearest above the cube.</summary>
+    public static T Above<T>() where T : Component
+    {
+        return GameObject.Find("SceneObjects/Levels").GetComponentsInChildren<T>().Where(c => c.transform.position.y > Cube.transform.position.y).OrderBy(c => c.transform.position.y).First();
     }
 
     /// <summary>Sets the cube down, still, at a point.</summary>

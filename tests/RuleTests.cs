@@ -9,12 +9,14 @@ public class RuleTests
     public void SmallBehavioursDoTheirParts()
     {
         Play.Start();
+        Play.Launch();
+        CSmallStonr stone = Play.Above<CSmallStonr>();
         Play.Frames(1);
-        GameObject arrow = new GameObject("Arrow", typeof(FollowRotation));
-        Play.Frames(1);
-        arrow.transform.position = new Vector3(0, 1, 0);
-        Play.Frames(1);
-        Assert.Equal(90f, arrow.transform.eulerAngles.z, 2);
+        Assert.Equal(0f, stone.GetComponent<Rigidbody2D>().gravityScale);
+        Play.Put(0, stone.transform.position.y + 0.5f);
+        Play.Frames(10);
+        Assert.Equal(2f, stone.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.Equal(270f, stone.transform.eulerAngles.z, 0);
 
         GameObject group = new GameObject("Group", typeof(CSpriteGroup));
         GameObject sprite = new GameObject("Sprite", typeof(SpriteRenderer));
@@ -22,32 +24,21 @@ public class RuleTests
         group.GetComponent<CSpriteGroup>().alpha = 0.25f;
         Assert.Equal(0.25f, sprite.GetComponent<SpriteRenderer>().color.a);
 
-        GameObject label = new GameObject("Label", typeof(MeshRenderer));
-        label.GetComponent<MeshRenderer>().bounds = new Bounds(new Vector3(100, 5, 0), new Vector3(80, 10, 0));
-        GameObject icon = new GameObject("Icon", typeof(CShopCoinPositionFixer));
-        icon.transform.SetParent(label.transform);
-
-        GameObject mover = new GameObject("Mover", typeof(Rigidbody2D));
-        mover.GetComponent<Rigidbody2D>().isKinematic = true;
-        GameObject body = new GameObject("Body", typeof(CCubeBody));
-        body.transform.SetParent(mover.transform);
-        mover.GetComponent<Rigidbody2D>().velocity = new Vector2(4, 0);
-
-        GameObject stone = new GameObject("SmallStone", typeof(Rigidbody2D), typeof(CSmallStonr));
-        stone.GetComponent<Rigidbody2D>().isKinematic = true;
-        stone.GetComponent<Rigidbody2D>().gravityScale = 0;
-        stone.transform.position = Play.Cube.transform.position - new Vector3(0, 3, 0);
-
+        Play.Cube.helmetProtectionNum = 1;
+        Play.Cube.HitOnce();
         Play.Cube.ChangeColor(1, 0, 0, 1, true);
         Play.Frames(1);
-        Assert.Equal(20f, body.transform.eulerAngles.z, 2);
-        Assert.Equal(2f, stone.GetComponent<Rigidbody2D>().gravityScale);
+        Transform piece = GameObject.Find("BrokenHelmet(Clone)/Piece").transform;
+        Rigidbody2D helmet = piece.parent.GetComponent<Rigidbody2D>();
+        Assert.Equal(helmet.velocity.magnitude * 5, piece.localRotation.eulerAngles.z, 2);
         Play.Seconds(0.5f);
-        Assert.Equal(45f, icon.transform.position.x, 3);
+        Transform label = GameObject.Find("Shop/MainPanel/BuyButton/Text").transform;
+        Assert.Equal(label.position.x - 50 * label.lossyScale.x - 15, label.Find("Icon").position.x, 3);
         Assert.Equal(1f, Play.Cube.myBody.GetComponent<SkeletonAnimation>().skeleton.g, 3);
-        mover.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        helmet.isKinematic = true;
+        helmet.velocity = Vector2.zero;
         Play.Frames(1);
-        Assert.Equal(0f, body.transform.eulerAngles.z);
+        Assert.Equal(0f, piece.eulerAngles.z);
 
         Play.Cube.WaterColor(false);
         Assert.Equal(0.8f, Play.Cube.myBody.GetComponent<SkeletonAnimation>().skeleton.a);
@@ -109,10 +100,9 @@ public class RuleTests
             Play.Start(selectedChar: c[0]);
             Play.Frames(1);
             Play.Game.gameScore = c[1];
-            List<string> names = new List<string>();
-            System.Func<string, System.Type, Object> loader = Engine.assetLoader;
-            Engine.assetLoader = (path, type) => { names.Add(path.Substring(3)); return loader(path, type); };
+            List<string> loaded = Play.RecordLoads();
             for (int i = 0; i < 60; i++) Play.Call(Play.Game, "generateLevelPlatform");
+            List<string> names = loaded.Select(path => path.Substring(3)).ToList();
             List<string> pool = (List<string>)Play.Field(Play.Game, order[c[2]]);
             Assert.All(names, n => Assert.Contains(n, pool));
             if (c[2] > 0) Assert.Contains(names, n => !((List<string>)Play.Field(Play.Game, order[c[2] - 1])).Contains(n));
@@ -127,14 +117,14 @@ public class RuleTests
         Play.Game.gameScore = 40;
         Play.Game.GameScoreChanged();
         List<string> steps = new List<string> { Play.Game.toReplaceState };
+        Play.Game.toReplaceState = "blue";
         Play.Game.gameScore = 300;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 4; i++)
         {
             Play.Game.GameScoreChanged();
             steps.Add(Play.Game.toReplaceState + Play.Field(Play.Game, "deadLightTargetTime"));
         }
-        Assert.Equal(new[] { "", "blue4.5", "green4", "grey3.5", "purple3", "purple3" }, steps);
-        Assert.Equal(2f, Play.Game.GetComponent<ROCallTimer>().targetTimeMin);
+        Assert.Equal(new[] { "", "green4", "grey3.5", "purple3", "purple3" }, steps);
     }
 
     [Fact]

@@ -30,22 +30,25 @@ public class RunTests
     public void StartLineHintShowsAfterTenSecondsWhileTheCubeWaits()
     {
         Play.Start();
-        Play.Cube.GetComponent<Rigidbody2D>().isKinematic = true;
-        Play.Put(0, 10);
         Transform hint = Play.Game.startLine.GetComponent<CStartLine>().hintWords;
         Play.Frames(6);
-        Assert.NotEqual(0.2f, Play.Game.startLine.position.y);
+        Assert.NotEqual(4.5f, Play.Game.startLine.position.y);
         Play.Seconds(9);
-        Assert.Equal(0.2f, Play.Game.startLine.position.y);
+        Assert.Equal(4.5f, Play.Game.startLine.position.y);
         Assert.False(hint.gameObject.activeSelf);
         Play.Seconds(2);
         Assert.True(hint.gameObject.activeSelf);
+        Assert.Equal(1f, hint.GetComponent<CanvasGroup>().alpha);
+        Assert.Equal("begin", Play.Game.state);
+        Assert.True(Play.Cube.OnFloor());
+        Assert.Equal(new Vector3(0, 1, 0), Play.Cube.transform.position);
     }
 
     [Fact]
     public void LaunchBoostsTheCubeAndTheFirstFloorStartsTheGame()
     {
         Play.Start();
+        Play.Jump();
         while (Play.Game.state == "begin") Play.Frames(1);
         Assert.Equal("start_boost", Play.Game.state);
         Assert.Equal(36f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y);
@@ -60,6 +63,7 @@ public class RunTests
     public void HeadStartLaunchesHigher()
     {
         Play.Start(selectedChar: 19);
+        Play.Jump();
         while (Play.Game.state == "begin") Play.Frames(1);
         Assert.Equal(50.4f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y, 3);
     }
@@ -87,9 +91,7 @@ public class RunTests
     {
         Play.Start(selectedChar: 2);
         Play.Launch();
-        List<string> loaded = new List<string>();
-        System.Func<string, System.Type, Object> loader = Engine.assetLoader;
-        Engine.assetLoader = (path, type) => { loaded.Add(path); return loader(path, type); };
+        List<string> loaded = Play.RecordLoads();
         Play.Tap("MainCamera", "JumpCube");
         Assert.Equal(12f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y);
         Play.Frames(10);
@@ -128,6 +130,27 @@ public class RunTests
         Play.Frames(2);
         Assert.Equal("over", Play.Game.state);
         Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
+    public void TheCubeRidesAMovingPlatform()
+    {
+        Play.Start();
+        Play.Launch();
+        Transform mover = Play.Above<PathFollow>().transform;
+        Play.Put(mover.position.x, mover.position.y + 0.5f);
+        Play.Frames(2);
+        float low = mover.position.y, high = low;
+        bool riding = false;
+        for (int i = 0; i < 180; i++)
+        {
+            Play.Frames(1);
+            Assert.InRange(Play.Cube.transform.position.y - mover.position.y, 0.44f, 0.55f);
+            low = Mathf.Min(low, mover.position.y);
+            high = Mathf.Max(high, mover.position.y);
+            riding |= (bool)Play.Field(Play.Cube, "onMovePlat");
+        }
+        Assert.True(high - low > 0.5f && riding);
     }
 
     [Fact]

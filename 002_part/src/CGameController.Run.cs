@@ -50,14 +50,15 @@ public partial class CGameController
 	}
 
 	/// <summary>
-	/// The hacker level is placed well below the run, so that nothing of the run is removed meanwhile.
+	/// The hacker level is placed well below the run and its start line, so that nothing of the run is
+	/// met or removed meanwhile.
 	/// </summary>
 	public void EnterHackerMode()
 	{
 		previousHackerPosition = cube.transform.position;
 		state = "hacker";
 		CleanCurrentDangers();
-		Transform mode = Instantiate(hackerModePrefab, new Vector3(0, cube.transform.position.y - 100f, 0), Quaternion.identity) as Transform;
+		Transform mode = Instantiate(hackerModePrefab, new Vector3(0, Mathf.Min(cube.transform.position.y, startLine.position.y) - 100f, 0), Quaternion.identity) as Transform;
 		hackerMode = mode.GetComponent<CHackerModeControl>();
 		hackerMode.StartTheMode();
 	}

@@ -73,12 +73,7 @@ public class CUIController : MonoBehaviour
 
 	public void RelifeButtonTapped()
 	{
-		PlayerData playerData = PersistentSingleton<CLogicController>.Instance.playerData;
-		if (playerData.coins < relifePrice)
-		{
-			return;
-		}
-		playerData.coins -= relifePrice;
+		PersistentSingleton<CLogicController>.Instance.playerData.coins -= relifePrice;
 		NotificationCenter.DefaultCenter.PostNotification(this, "CoinsChanged");
 		relifeMenu.gameObject.SetActive(false);
 		CGameController.Instance().PrepareToRelifeCube();

@@ -15,6 +15,7 @@ public static class GameScene
     static readonly Dictionary<string, UnityEngine.Object> assets = new Dictionary<string, UnityEngine.Object>();
     static Transform holder;
     static List<Sprite>[] styles;
+    static readonly HashSet<string> clicks = new HashSet<string>();
 
     /// <summary>Starts the game as Unity would: a fresh engine, its loaders, then scene 0.</summary>
     public static void Start()
@@ -29,6 +30,27 @@ public static class GameScene
     public static void Run(int frames)
     {
         for (int i = 0; i < frames; i++) Engine.RunFrame(1f / 60f);
+    }
+
+    /// <summary>
+    /// A player's tap on what is shown. A method that a button's click calls is reached only through
+    /// that button, named itself or by the menu that holds it, while it is shown and switched on; any
+    /// other tap is a touch on the named thing, such as the screen or a scrolling list. Answers why a
+    /// tap is refused, or null once it is delivered.
+    /// </summary>
+    public static string Tap(string path, string method, object value = null)
+    {
+        GameObject target = GameObject.Find(path);
+        if (target == null) return path + " is not shown";
+        if (clicks.Contains(method))
+        {
+            Button button = Array.Find(target.GetComponentsInChildren<Button>(), b => b.onClickMethod == method);
+            if (button == null) return "no button shown at " + path + " calls " + method;
+            if (!button.enabled || !button.interactable) return button.name + " is turned off";
+            target = button.onClickTarget.gameObject;
+        }
+        target.SendMessage(method, value);
+        return null;
     }
 
     public static string Show()
@@ -69,6 +91,14 @@ public static class GameScene
         return Obj(name, parent, x, y, typeof(RectTransform), typeof(T)).GetComponent<T>();
     }
 
+    static Button Wire(Button button, MonoBehaviour target, string method)
+    {
+        button.onClickTarget = target;
+        button.onClickMethod = method;
+        clicks.Add(method);
+        return button;
+    }
+
     static Transform Prefab(string name, params Type[] types) { return Obj(name, holder, 0, 0, types).transform; }
 
     static BoxCollider2D Box(GameObject go, float width, float height, bool trigger, float offsetY = 0)
@@ -89,15 +119,24 @@ public static class GameScene
         Box(go, 2.4f, 0.3f, false);
     }
 
-    static Transform Section(string name, bool platforms)
+    static Transform Section(string name, float height)
     {
         Transform lv = Prefab(name);
-        Box(lv.gameObject, ViewWidth, 6, true, 3);
-        if (platforms)
-        {
-            Platform(lv, -1, 1.5f);
-            Platform(lv, 1, 4.5f);
-        }
+        Box(lv.gameObject, ViewWidth, height, true, height / 2);
+        return lv;
+    }
+
+    // A level section: four platforms, the top one moving; beside the way up, a fork on the right
+    // wall and a small stone on the left, which drops once the cube is above it.
+    static Transform Level()
+    {
+        Transform lv = Section("lv", 12);
+        for (int i = 0; i < 4; i++) Platform(lv, i % 2 == 0 ? -1 : 1, 1.5f + 3 * i);
+        lv.GetChild(3).gameObject.AddComponent<PathFollow>();
+        Obj("Fork", lv, 2.5f, 6, typeof(PolygonCollider2D), typeof(CFork)).GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.2f, -0.4f), new Vector2(0.2f, 0.4f) };
+        GameObject stone = Obj("SmallStone", lv, -2.4f, 9, typeof(Rigidbody2D), typeof(CSmallStonr), typeof(FollowRotation));
+        stone.GetComponent<Rigidbody2D>().gravityScale = 0;
+        Box(stone, 0.3f, 0.3f, false);
         return lv;
     }
 
@@ -121,6 +160,7 @@ public static class GameScene
         Box(line.gameObject, ViewWidth, 0.2f, true);
         Obj("lope", line.transform, 0, 0, typeof(Animator));
         line.hintWords = Obj("Hint", line.transform, 0, 1, typeof(RectTransform), typeof(CanvasGroup), typeof(Text)).transform;
+        line.hintWords.GetComponent<Text>().text = "TAP TO JUMP";
         return line.transform;
     }
 
@@ -158,11 +198,12 @@ public static class GameScene
         // Prefabs are assets: kept under an inactive holder, where they take part in nothing.
         holder = new GameObject("Prefabs").transform;
         holder.gameObject.SetActive(false);
-        assets["lv"] = Section("lv", true).gameObject;
-        assets["lv/flying"] = Section("flying", false).gameObject;
+        assets["lv"] = Level().gameObject;
+        assets["lv/flying"] = Section("flying", 6).gameObject;
         assets["cube/StartTut"] = StartLine(holder, 0).gameObject;
         Transform blank = Prefab("Effect");
         Transform broken = Prefab("BrokenHelmet", typeof(Rigidbody2D));
+        Obj("Piece", broken, 0, 0, typeof(CCubeBody));
         Transform background = Prefab("Background", typeof(CBackgrounder));
         Obj("Wall", background, 0, 0, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = styles[0][0];
         ROSpriteHelper lamp = Obj("Lamp", background, 2, 3, typeof(SpriteRenderer), typeof(ROSpriteHelper)).GetComponent<ROSpriteHelper>();
@@ -193,7 +234,7 @@ public static class GameScene
         reward.rewardCoins = Obj("Coins", reward.transform, 0, -40, typeof(RectTransform)).transform;
         CGiftPage gift = Prefab("GiftPage", typeof(RectTransform), typeof(CGiftPage)).GetComponent<CGiftPage>();
         Add<Image>("BlackLayer", gift.transform);
-        gift.gift = Obj("Gift", gift.transform, 0, 0, typeof(RectTransform), typeof(Image), typeof(Button)).transform;
+        gift.gift = Wire(Add<Button>("Gift", gift.transform), gift, "GiftTapped").transform;
         gift.closeButton = Obj("Close", gift.transform, 0, -300, typeof(RectTransform), typeof(Image), typeof(Button)).transform;
         gift.closeButton.gameObject.SetActive(false);
         gift.getCoinsText = Add<Text>("GetCoins", gift.transform).transform;
@@ -206,7 +247,12 @@ public static class GameScene
         Obj("Levels", sceneObjects, 0, 0);
         Transform backgrounds = Obj("Background", sceneObjects, 0, 0).transform;
         ((Transform)UnityEngine.Object.Instantiate(background, Vector3.zero, Quaternion.identity)).SetParent(backgrounds);
-        Transform startLine = StartLine(sceneObjects, 0.2f);
+        // The cube waits on the ground, below the start line and clear of the line's opening punch;
+        // its first jump takes it into the line.
+        Transform startLine = StartLine(sceneObjects, 4.5f);
+        GameObject ground = Obj("Ground", sceneObjects, 0, 0.55f);
+        ground.layer = FloorLayer;
+        Box(ground, ViewWidth, 0.3f, false);
         CCube cube = Cube(null, 0, 1, broken);
 
         GameObject camera = Obj("MainCamera", null, 0, 2.5f, typeof(Camera), typeof(AudioSource), typeof(BlurOptimized), typeof(ROCallTimer), typeof(CCamFollow), typeof(CGameController));
@@ -237,6 +283,7 @@ public static class GameScene
         windows.confirmWindowPrefab = Prefab("ConfirmWindow", typeof(RectTransform), typeof(Image));
         Add<Text>("Title", windows.confirmWindowPrefab);
         Add<Text>("Message", windows.confirmWindowPrefab);
+        Wire(Add<Button>("OK", windows.confirmWindowPrefab, 0, -100), windows, "ConfirmButtonTapped");
 
         GameObject ui = Obj("UI", null, 0, 0, typeof(RectTransform), typeof(CAudioManager), typeof(CUIController));
         CAudioManager clips = ui.GetComponent<CAudioManager>();
@@ -248,6 +295,8 @@ public static class GameScene
         uic.giftPagePrefab = gift.transform;
         uic.relifeMenu = Obj("RelifeMenu", ui.transform, 0, 0, typeof(RectTransform)).transform;
         uic.relifePriceText = Add<Text>("Price", uic.relifeMenu);
+        Wire(Add<Button>("Relife", uic.relifeMenu, 0, -200), uic, "RelifeButtonTapped");
+        Wire(Add<Button>("GiveUp", uic.relifeMenu, 0, -400), uic, "GiveUpButtonTapped");
         uic.relifeMenu.gameObject.SetActive(false);
 
         CGameOverMenu over = Obj("GameOverMenu", ui.transform, 0, 0, typeof(RectTransform), typeof(CGameOverMenu)).GetComponent<CGameOverMenu>();
@@ -259,11 +308,12 @@ public static class GameScene
         over.cn_newRecImages = new[] { new Sprite { name = "newRecordCn0" }, new Sprite { name = "newRecordCn1" } };
         Obj("Base", over.transform, 0, 200, typeof(RectTransform));
         Obj("GiftButtonLayer", over.transform, 0, -600, typeof(RectTransform));
+        Wire(Add<Button>("Replay", over.transform, 0, -400), uic, "ReplayButtonTapped");
         over.gameObject.SetActive(false);
         uic.gameOverMenu = over;
 
         CGiftButtonScript giftButton = Obj("GiftButton", ui.transform, 400, 900, typeof(RectTransform), typeof(CGiftButtonScript)).GetComponent<CGiftButtonScript>();
-        giftButton.giftButton = Add<Button>("Gift", giftButton.transform);
+        giftButton.giftButton = Wire(Add<Button>("Gift", giftButton.transform), giftButton, "GiftButtonTapped");
         giftButton.giftButtonCountDown = Add<Button>("CountDown", giftButton.transform);
         giftButton.countDownText = Add<Text>("Text", giftButton.giftButtonCountDown.transform);
 
@@ -272,26 +322,30 @@ public static class GameScene
         efx.soundOff = new Sprite { name = "soundOff" };
         efx.musicOn = new Sprite { name = "musicOn" };
         efx.musicOff = new Sprite { name = "musicOff" };
-        Obj("MusicButton", efx.transform, -50, 0, typeof(RectTransform), typeof(Image), typeof(Button));
-        Obj("SoundButton", efx.transform, 50, 0, typeof(RectTransform), typeof(Image), typeof(Button));
+        Wire(Obj("MusicButton", efx.transform, -50, 0, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>(), uic, "MusicButtonTapped");
+        Wire(Obj("SoundButton", efx.transform, 50, 0, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>(), uic, "SoundButtonTapped");
 
         CShopPage shop = Obj("Shop", ui.transform, 0, 0, typeof(RectTransform), typeof(CShopPage)).GetComponent<CShopPage>();
         shop.mainPanel = Obj("MainPanel", shop.transform, 0, 0, typeof(RectTransform)).transform;
-        shop.confirmBuyButton = Add<Button>("BuyButton", shop.mainPanel, 0, -300);
+        shop.confirmBuyButton = Wire(Add<Button>("BuyButton", shop.mainPanel, 0, -300), shop, "BuyButtonTapped");
         shop.buyButtonText = Add<Text>("Text", shop.confirmBuyButton.transform, 20, 0);
-        shop.buyButtonIconImage = Add<Image>("Icon", shop.confirmBuyButton.transform, -40, 0);
+        shop.buyButtonText.gameObject.AddComponent<MeshRenderer>().localBounds = new Bounds(Vector3.zero, new Vector3(100, 40, 0));
+        shop.buyButtonIconImage = Add<Image>("Icon", shop.buyButtonText.transform, -60, 0);
+        shop.buyButtonIconImage.gameObject.AddComponent<CShopCoinPositionFixer>();
         shop.goLeft = Add<Button>("GoLeft", shop.mainPanel, -300, 0);
         shop.goRight = Add<Button>("GoRight", shop.mainPanel, 300, 0);
         shop.scrollRect = Add<ScrollRect>("Scroll", shop.mainPanel);
         shop.scrollRect.content = (RectTransform)Obj("Content", shop.scrollRect.transform, 0, 0, typeof(RectTransform)).transform;
         for (int i = 0; i < CShopPage.charNames.Length; i++) Add<Image>("Card" + i, shop.scrollRect.content, 200 * i, 0);
-        shop.noadsTransform = Add<Button>("NoAds", shop.mainPanel, -200, -500).transform;
-        shop.restoreTransform = Add<Button>("Restore", shop.mainPanel, 200, -500).transform;
+        shop.noadsTransform = Wire(Add<Button>("NoAds", shop.mainPanel, -200, -500), shop, "NoAdsButtonTapped").transform;
+        shop.restoreTransform = Wire(Add<Button>("Restore", shop.mainPanel, 200, -500), shop, "RestoreButtonTapped").transform;
         shop.noadsDoneTransform = Add<Image>("NoAdsDone", shop.mainPanel, -200, -500).transform;
         shop.name = Add<Text>("Name", shop.mainPanel, 0, 300);
         shop.coins1000Text = Add<Text>("Coins1000", shop.mainPanel, -200, -600);
         shop.coins2500Text = Add<Text>("Coins2500", shop.mainPanel, 0, -600);
         shop.coins5000Text = Add<Text>("Coins5000", shop.mainPanel, 200, -600);
+        foreach (Text coins in new[] { shop.coins1000Text, shop.coins2500Text, shop.coins5000Text })
+            Wire(coins.gameObject.AddComponent<Button>(), shop, coins.name + "ButtonTapped");
         shop.noadsText = Add<Text>("NoAdsText", shop.noadsTransform);
         shop.coinImagePrefab = blank;
         shop.buyCoinEffectPrefab = blank;

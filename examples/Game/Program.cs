@@ -24,10 +24,8 @@ static class Program
                 GameScene.Run(int.Parse(w[1]));
             else if (w[0] == "tilt" && w.Length == 2 && numeric)
                 Input.acceleration = new Vector3(number, 0, 0);
-            else if (w[0] == "tap" && w.Length == 3 && target != null)
-                target.SendMessage(w[2]);
-            else if (w[0] == "tap" && w.Length == 4 && target != null && numeric)
-                target.SendMessage(w[2], number == (int)number ? (object)(int)number : number);
+            else if (w[0] == "tap" && (w.Length == 3 || w.Length == 4 && numeric))
+                Console.Write(Refused(GameScene.Tap(w[1], w[2], w.Length == 3 ? null : number == (int)number ? (object)(int)number : number)));
             else if (w[0] == "text" && w.Length == 2 && target != null && target.GetComponent<Text>() != null)
                 Console.WriteLine(target.GetComponent<Text>().text);
             else if (w[0] == "text" && w.Length == 2 && target != null && target.GetComponent<tk2dTextMesh>() != null)
@@ -39,4 +37,6 @@ static class Program
         }
         Console.WriteLine(GameScene.Show());
     }
+
+    static string Refused(string why) { return why == null ? "" : "refused: " + why + Environment.NewLine; }
 }

@@ -1,6 +1,7 @@
 // Replacement for Lean Localization (Lean.LeanLocalization), written from the game's calls: the
-// current language and the translations it holds; a phrase with none reads as itself.
-using System.Collections.Generic;
+// current language, taken from the system as on a device; it holds no translations, so a phrase
+// reads as itself.
+using System.Globalization;
 
 namespace Lean
 {
@@ -9,15 +10,12 @@ namespace Lean
         static LeanLocalization instance;
         public static LeanLocalization Instance { get { return instance ?? (instance = new LeanLocalization()); } }
 
-        public string CurrentLanguage = "English";
-        /// <summary>Translations by language, then by phrase.</summary>
-        public readonly Dictionary<string, Dictionary<string, string>> Translations = new Dictionary<string, Dictionary<string, string>>();
+        /// <summary>"Chinese" where the system's UI language is Chinese, "English" otherwise.</summary>
+        public string CurrentLanguage { get { return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "zh" ? "Chinese" : "English"; } }
 
         public static string GetTranslationText(string phraseName)
         {
-            Dictionary<string, string> phrases;
-            string text;
-            return Instance.Translations.TryGetValue(Instance.CurrentLanguage, out phrases) && phrases.TryGetValue(phraseName, out text) ? text : phraseName;
+            return phraseName;
         }
     }
 }

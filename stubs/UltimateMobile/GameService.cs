@@ -2,7 +2,7 @@
 // it is disconnected unless a test sets it, and keeps the scores it is given.
 using System.Collections.Generic;
 
-public enum UM_ConnectionState { UNDEFINED, CONNECTING, CONNECTED, DISCONNECTED }
+public enum UM_ConnectionState { CONNECTED, DISCONNECTED }
 
 public class UM_GameServiceManager
 {

@@ -44,7 +44,9 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
-        public Bounds bounds;
+        /// <summary>The mesh's box in its own space; the host sets it from the label's layout.</summary>
+        public Bounds localBounds;
+        public Bounds bounds { get { return new Bounds(transform.TransformPoint(localBounds.center), Vector3.Scale(transform.lossyScale, localBounds.size)); } }
     }
 
     public class ParticleSystem : Component

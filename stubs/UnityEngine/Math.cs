@@ -141,6 +141,7 @@ namespace UnityEngine
         public static float Clamp01(float v) { return Clamp(v, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
+        public static float PingPong(float t, float length) { return length - Math.Abs(Repeat(t, 2 * length) - length); }
     }
 
     /// <summary>Unity's Random: float bounds inclusive, int maximum exclusive; InitState seeds it.</summary>

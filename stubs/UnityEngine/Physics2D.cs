@@ -82,7 +82,6 @@ namespace UnityEngine
         /// <summary>The other collider.</summary>
         public Collider2D collider;
         public Transform transform { get { return collider.transform; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public struct RaycastHit2D

@@ -15,6 +15,9 @@ namespace UnityEngine.UI
     public class Button : Behaviour
     {
         public bool interactable = true;
+        /// <summary>What a click calls, as the scene file wires the button's onClick: a method of a script.</summary>
+        public MonoBehaviour onClickTarget;
+        public string onClickMethod;
         public Image image { get { return GetComponent<Image>(); } }
     }
 
