@@ -48,11 +48,7 @@ public class ItemTests
     {
         Play.Start(selectedChar: 3);
         Play.Launch();
-        for (int i = 0; i < 6; i++)
-        {
-            Play.Put(0, Play.Cube.transform.position.y + 9);
-            Play.Frames(1);
-        }
+        Play.Climb(6);
         Vector3 entered = Play.Cube.transform.position;
         Drop(Play.Game.blackholePrefab);
         Play.Frames(1);

@@ -75,6 +75,16 @@ static class Play
         return GameObject.Find("SceneObjects/Levels").GetComponentsInChildren<T>().Where(c => c.transform.position.y > Cube.transform.position.y).OrderBy(c => c.transform.position.y).First();
     }
 
+    /// <summary>A fast climb: steps times, the cube is set 9 higher and a frame runs.</summary>
+    public static void Climb(int steps)
+    {
+        for (int i = 0; i < steps; i++)
+        {
+            Put(0, Cube.transform.position.y + 9);
+            Frames(1);
+        }
+    }
+
     /// <summary>Sets the cube down, still, at a point.</summary>
     public static void Put(float x, float y)
     {

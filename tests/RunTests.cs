@@ -111,11 +111,7 @@ public class RunTests
         Play.Start();
         Play.Launch();
         int score = Play.Game.gameScore;
-        for (int i = 0; i < 5; i++)
-        {
-            Play.Put(0, Play.Cube.transform.position.y + 9);
-            Play.Frames(1);
-        }
+        Play.Climb(5);
         Assert.Equal(Mathf.FloorToInt(Play.Cube.transform.position.y - 1), Play.Game.gameScore);
         Assert.True(Play.Game.gameScore > score + 40);
         Assert.Equal("blue", Play.Game.toReplaceState);
