@@ -133,7 +133,7 @@ public static class GameScene
         Transform lv = Section("lv", 12);
         for (int i = 0; i < 4; i++) Platform(lv, i % 2 == 0 ? -1 : 1, 1.5f + 3 * i);
         lv.GetChild(3).gameObject.AddComponent<PathFollow>();
-        Obj("Fork", lv, 2.5f, 6, typeof(PolygonCollider2D), typeof(CFork)).GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.2f, -0.4f), new Vector2(0.2f, 0.4f) };
+        Obj("Fork", lv, 2.5f, 3, typeof(PolygonCollider2D), typeof(CFork)).GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.2f, -0.4f), new Vector2(0.2f, 0.4f) };
         GameObject stone = Obj("SmallStone", lv, -2.4f, 9, typeof(Rigidbody2D), typeof(CSmallStonr), typeof(FollowRotation));
         stone.GetComponent<Rigidbody2D>().gravityScale = 0;
         Box(stone, 0.3f, 0.3f, false);
