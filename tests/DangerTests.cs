@@ -3,8 +3,6 @@ using Xunit;
 
 public class DangerTests
 {
-    static void Die() { Play.Put(0, Play.Cube.transform.position.y - 40); }
-
     [Fact]
     public void DeadLightsRaiseWaterPolesAndStonesComeAfterTheirBlinkingAlert()
     {
@@ -75,7 +73,7 @@ public class DangerTests
         Play.Start(coins: 150);
         Play.Launch();
         CCube dead = Play.Cube;
-        Die();
+        Play.Die();
         Play.Seconds(0.7f);
         Assert.Equal("100", Play.Text("UI/RelifeMenu/Price"));
         Play.Tap("UI", "RelifeButtonTapped");
@@ -93,7 +91,7 @@ public class DangerTests
     {
         Play.Start(coins: 150, bestScore: 5);
         Play.Launch();
-        Die();
+        Play.Die();
         int score = Play.Game.gameScore;
         Play.Seconds(0.7f);
         UM_GameServiceManager.instance.ConnectionSate = UM_ConnectionState.CONNECTED;

@@ -127,7 +127,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void GiftCountdownTextAndGiftCoinRange()
+    public void GiftCountdownShowsMinutesAndSecondsUntilTheGiftIsBack()
     {
         Play.Start();
         Play.Frames(1);

@@ -85,6 +85,9 @@ static class Play
         }
     }
 
+    /// <summary>Sets the cube 40 lower, below what the game has removed, so that the run ends.</summary>
+    public static void Die() { Put(0, Cube.transform.position.y - 40); }
+
     /// <summary>Sets the cube down, still, at a point.</summary>
     public static void Put(float x, float y)
     {

@@ -122,7 +122,7 @@ public class RunTests
         Assert.Equal("blue0", newest.Find("Wall").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("blue", newest.GetComponent<CBackgrounder>().bgType);
         Assert.True(GameObject.Find("SceneObjects/Levels").transform.GetChild(0).position.y > score);
-        Play.Put(0, Play.Cube.transform.position.y - 40);
+        Play.Die();
         Play.Frames(2);
         Assert.Equal("over", Play.Game.state);
         Assert.Equal(0, Engine.errors);
