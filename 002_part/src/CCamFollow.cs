@@ -7,13 +7,12 @@ using UnityEngine;
 public class CCamFollow : MonoBehaviour
 {
 	public Transform target;
-	public bool hasLowestPoint;
+	public bool hasLowestPoint = true;
 	private float offsetY;
 
 	void Start()
 	{
 		offsetY = transform.position.y - target.position.y;
-		hasLowestPoint = true;
 	}
 
 	void LateUpdate()
