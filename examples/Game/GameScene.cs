@@ -78,11 +78,10 @@ public static class GameScene
 
     static GameObject Obj(string name, Transform parent, float x, float y, params Type[] types)
     {
-        GameObject go = new GameObject(name, Array.IndexOf(types, typeof(RectTransform)) >= 0 ? new[] { typeof(RectTransform) } : new Type[0]);
+        GameObject go = new GameObject(name, types);
         go.transform.SetParent(parent);
         go.transform.localPosition = new Vector3(x, y, 0);
         go.transform.localScale = Vector3.one;
-        foreach (Type t in types) if (t != typeof(RectTransform)) go.AddComponent(t);
         return go;
     }
 
