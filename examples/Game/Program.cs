@@ -17,7 +17,7 @@ static class Program
         {
             string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) continue;
-            GameObject target = w.Length > 1 ? GameObject.Find(w[1]) : null;
+            GameObject target = w[0] == "text" && w.Length == 2 ? GameObject.Find(w[1]) : null;
             float number = 0;
             bool numeric = w.Length > 1 && float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out number);
             if (w[0] == "frames" && w.Length == 2 && numeric)
