@@ -72,6 +72,8 @@ public class DangerTests
     {
         Play.Start(coins: 150);
         Play.Launch();
+        Assert.Equal("no touch on MainCamera calls GameOver", GameScene.Tap("MainCamera", "GameOver"));
+        Assert.Equal("no touch on UI calls ShowRelifeMenu", GameScene.Tap("UI", "ShowRelifeMenu"));
         CCube dead = Play.Cube;
         Play.Die();
         Play.Seconds(0.7f);

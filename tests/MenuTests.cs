@@ -20,7 +20,6 @@ public class MenuTests
     public void ShopBrowsesSelectsAndBuysWithCoins()
     {
         Play.Start(coins: 150);
-        Play.Frames(1);
         Play.Tap("Shop", "BuyButtonTapped");
         Assert.Equal("SELECTED", Play.Text("Shop/MainPanel/BuyButton/Text"));
         Assert.Equal("BuyButton is turned off", GameScene.Tap("Shop", "BuyButtonTapped"));
@@ -38,6 +37,7 @@ public class MenuTests
         Assert.Equal(0, Play.Data.selectedChar);
         Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 2);
         Play.Tap("Shop", "BuyButtonTapped");
+        Assert.Equal("ConfirmWindow(Clone) is open", GameScene.Tap("Shop", "BuyButtonTapped"));
         Assert.Equal("COINS_NOT_ENOUGH", Confirmed());
         Assert.Equal(50, Play.Data.coins);
         Engine.Reset();
@@ -110,6 +110,7 @@ public class MenuTests
         Assert.Contains(Play.Text("UI/GiftButton/CountDown/Text"), new[] { "30:00", "29:59" });
         int next = Play.Data.nextGiftTime;
         Assert.Equal("no button shown at UI/GiftButton calls GiftButtonTapped", GameScene.Tap("UI/GiftButton", "GiftButtonTapped"));
+        Assert.Equal("GiftPage(Clone) is open", GameScene.Tap("Shop", "TestGetMoney"));
         Play.Tap("GiftPage(Clone)", "GiftTapped");
         int gain = Play.Data.coins;
         Assert.InRange(gain, 100, 149);

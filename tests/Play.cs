@@ -62,12 +62,8 @@ static class Play
         Assert.Equal("game", Game.state);
     }
 
-    /// <summary>The player's jump, a tap on the screen; the first frame runs before it if none has.</summary>
-    public static void Jump()
-    {
-        if (Time.time == 0) Frames(1);
-        Tap("MainCamera", "JumpCube");
-    }
+    /// <summary>The player's jump, a tap on the screen.</summary>
+    public static void Jump() { Tap("MainCamera", "JumpCube"); }
 
     /// <summary>The placed part of type T in the level sections that lies nearest above the cube.</summary>
     public static T Above<T>() where T : Component

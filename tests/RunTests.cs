@@ -48,9 +48,11 @@ public class RunTests
     public void LaunchBoostsTheCubeAndTheFirstFloorStartsTheGame()
     {
         Play.Start();
+        Play.Frames(10);
         Play.Jump();
-        while (Play.Game.state == "begin") Play.Frames(1);
+        for (int i = 0; i < 120 && Play.Game.state == "begin"; i++) Play.Frames(1);
         Assert.Equal("start_boost", Play.Game.state);
+        Assert.True(Play.Game.startLine.position.y > 3.5f);
         Assert.Equal(36f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y);
         Play.Frames(10);
         Assert.True(GameObject.Find("UI/up") != null);
@@ -64,7 +66,7 @@ public class RunTests
     {
         Play.Start(selectedChar: 19);
         Play.Jump();
-        while (Play.Game.state == "begin") Play.Frames(1);
+        for (int i = 0; i < 120 && Play.Game.state == "begin"; i++) Play.Frames(1);
         Assert.Equal(50.4f, Play.Cube.GetComponent<Rigidbody2D>().velocity.y, 3);
     }
 

@@ -16,6 +16,14 @@ public static class GameScene
     static Transform holder;
     static List<Sprite>[] styles;
     static readonly HashSet<string> clicks = new HashSet<string>();
+    // The touches a player has beside the buttons: the screen's and the shop list's.
+    static readonly Dictionary<string, string[]> touches = new Dictionary<string, string[]>
+    {
+        { "MainCamera", new[] { "JumpCube", "LeftSpeedButtonDown", "LefttSpeedButtonUp", "RightSpeedButtonDown", "RightSpeedButtonUp", "StartTraining" } },
+        { "Shop", new[] { "REC_ScrollRectChangeToIndex", "TestGetMoney" } },
+    };
+    // The windows that cover the screen and take every tap while they are shown; the gift page, while it lies on its black layer.
+    static readonly string[] windows = { "ConfirmWindow(Clone)", "LoadingWindow(Clone)", "GiftPage(Clone)/BlackLayer" };
 
     /// <summary>Starts the game as Unity would: a fresh engine, its loaders, then scene 0.</summary>
     public static void Start()
@@ -33,21 +41,34 @@ public static class GameScene
     }
 
     /// <summary>
-    /// A player's tap on what is shown. A method that a button's click calls is reached only through
-    /// that button, named itself or by the menu that holds it, while it is shown and switched on; any
-    /// other tap is a touch on the named thing, such as the screen or a scrolling list. Answers why a
-    /// tap is refused, or null once it is delivered.
+    /// A player's tap on what is shown, after the scripts not yet started have started. A method that
+    /// a button's click calls is reached only through that button, named itself or by the menu that
+    /// holds it, while it is shown and switched on; any other tap is one of the touches above. While a
+    /// window is open, a tap outside it is refused. Answers why a tap is refused, or null once it is
+    /// delivered.
     /// </summary>
     public static string Tap(string path, string method, object value = null)
     {
+        Engine.StartPending();
         GameObject target = GameObject.Find(path);
         if (target == null) return path + " is not shown";
+        Transform pressed = target.transform;
         if (clicks.Contains(method))
         {
             Button button = Array.Find(target.GetComponentsInChildren<Button>(), b => b.onClickMethod == method);
             if (button == null) return "no button shown at " + path + " calls " + method;
             if (!button.enabled || !button.interactable) return button.name + " is turned off";
+            pressed = button.transform;
             target = button.onClickTarget.gameObject;
+        }
+        else if (!touches.ContainsKey(target.name) || Array.IndexOf(touches[target.name], method) < 0)
+            return "no touch on " + path + " calls " + method;
+        foreach (string name in windows)
+        {
+            GameObject shown = GameObject.Find(name);
+            if (shown == null || Engine.Destroying(shown)) continue;
+            Transform window = shown.name == "BlackLayer" ? shown.transform.parent : shown.transform;
+            if (!pressed.IsChildOf(window)) return window.name + " is open";
         }
         target.SendMessage(method, value);
         return null;

@@ -30,6 +30,8 @@ static class Program
                 Console.WriteLine(target.GetComponent<Text>().text);
             else if (w[0] == "text" && w.Length == 2 && target != null && target.GetComponent<tk2dTextMesh>() != null)
                 Console.WriteLine(target.GetComponent<tk2dTextMesh>().text);
+            else if (w[0] == "text" && w.Length == 2 && target == null)
+                Console.WriteLine(w[1] + " is not shown");
             else if (w[0] == "show" && w.Length == 1)
                 Console.WriteLine(GameScene.Show());
             else

@@ -241,10 +241,14 @@ namespace DG.Tweening
             return DOTween.Add(new TweenerCore<Vector3>(target, getter, setter, end, duration, lerp ?? Interpolation.Vector, (a, b) => a + b));
         }
 
-        // A punch swings out along the vector and back to rest, vibrato times, fading as it goes.
-        static Func<Vector3, Vector3, float, Vector3> Punch(Vector3 punch, int vibrato)
+        // A punch swings out along the vector and back past rest, elasticity as far, vibrato times, fading as it goes.
+        static Func<Vector3, Vector3, float, Vector3> Punch(Vector3 punch, int vibrato, float elasticity)
         {
-            return (start, end, p) => start + punch * (Mathf.Sin(p * Mathf.PI * vibrato) * (1 - p));
+            return (start, end, p) =>
+            {
+                float swing = Mathf.Sin(p * Mathf.PI * vibrato);
+                return start + punch * ((swing < 0 ? swing * elasticity : swing) * (1 - p));
+            };
         }
 
         public static TweenerCore<Vector3> DOMove(this Transform t, Vector3 end, float duration, bool snapping = false)
@@ -271,12 +275,12 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3> DOPunchPosition(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
         {
-            return Vector(t, () => t.localPosition, v => t.localPosition = v, punch, duration, Punch(punch, vibrato)).SetEase(Ease.Linear);
+            return Vector(t, () => t.localPosition, v => t.localPosition = v, punch, duration, Punch(punch, vibrato, elasticity)).SetEase(Ease.Linear);
         }
 
         public static TweenerCore<Vector3> DOPunchRotation(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
         {
-            return Vector(t, () => t.localRotation.eulerAngles, v => t.localRotation = Quaternion.Euler(v), punch, duration, Punch(punch, vibrato)).SetEase(Ease.Linear);
+            return Vector(t, () => t.localRotation.eulerAngles, v => t.localRotation = Quaternion.Euler(v), punch, duration, Punch(punch, vibrato, elasticity)).SetEase(Ease.Linear);
         }
 
         // The camera shakes about where it was, less and less, and comes back to rest.

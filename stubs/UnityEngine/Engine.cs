@@ -29,11 +29,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour mb in Live(false))
-            {
-                mb.started = true;
-                Call(mb, "Start", null);
-            }
+            StartPending();
             Each("FixedUpdate");
             Physics2D.Step(Time.deltaTime);
             Each("Update");
@@ -54,6 +50,19 @@ namespace UnityEngine
                 LoadScene(level);
             }
         }
+
+        /// <summary>Runs Start on each script that has not started; as in Unity, before the frame's input is handled.</summary>
+        public static void StartPending()
+        {
+            foreach (MonoBehaviour mb in Live(false))
+            {
+                mb.started = true;
+                Call(mb, "Start", null);
+            }
+        }
+
+        /// <summary>Whether o waits for the end of the frame to be destroyed.</summary>
+        public static bool Destroying(Object o) { return pendingDestroy.Contains(o); }
 
         /// <summary>Destroys every object not kept by DontDestroyOnLoad, builds the scene, then wakes it.</summary>
         public static void LoadScene(int index)

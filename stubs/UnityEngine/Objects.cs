@@ -219,6 +219,12 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string path) { return Find(path); }
+
+        public bool IsChildOf(Transform p)
+        {
+            for (Transform t = this; (object)t != null; t = t.parentT) if (t == p) return true;
+            return false;
+        }
     }
 
     public class RectTransform : Transform
