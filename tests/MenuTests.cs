@@ -44,7 +44,6 @@ public class MenuTests
         Assert.Equal(new[] { 0, 2 }, Play.Data.charUnlocked);
         GameScene.Start();
         CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
-        Play.Frames(1);
         Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 1);
         Assert.Equal("朱古力: Greater chance to see blackhole", Play.Text("Shop/MainPanel/Name"));
     }
@@ -53,7 +52,6 @@ public class MenuTests
     public void RealMoneyBuysEndUnpaidWithTheLoadingWindowGone()
     {
         Play.Start(coins: 5000);
-        Play.Frames(1);
         Play.Tap("Shop", "REC_ScrollRectChangeToIndex", 18);
         Assert.Equal("Alien: ANTI BOOMS", Play.Text("Shop/MainPanel/Name"));
         Assert.Equal("$0.99", Play.Text("Shop/MainPanel/BuyButton/Text"));
@@ -152,7 +150,6 @@ public class MenuTests
     public void MusicAndSoundButtonsFlipTheSettingsVolumesAndIcons()
     {
         Play.Start();
-        Play.Frames(1);
         Play.Tap("UI", "MusicButtonTapped");
         Assert.Equal(0f, Play.Game.musicSource.volume);
         Assert.Equal("musicOff", Play.Find<Image>("EfxPanel/MusicButton").sprite.name);

@@ -155,7 +155,6 @@ public class RunTests
     public void TrainingWaitsForAJumpAtEachStepThenStartsTheGame()
     {
         Play.Start();
-        Play.Frames(1);
         Play.Tap("MainCamera", "StartTraining");
         Text text = Play.Game.trainingTransform.trainText;
         Assert.Equal("train_wait_action", Play.Game.state);
