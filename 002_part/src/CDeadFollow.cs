@@ -122,6 +122,7 @@ public class CDeadFollow : MonoBehaviour
             goDownTimer -= Time.deltaTime;
             Vector3 v = transform.position;
             v.y -= speedY * 4;
+            transform.position = v;
 
             yield return null;
         }

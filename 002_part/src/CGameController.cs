@@ -73,6 +73,7 @@ public partial class CGameController:MonoBehaviour
 	private Vector3 previousHackerPosition;
 
 	private float tiltingSpeedX = 0f;
+	private bool speedButtonHeld = false;
 
 	private float deadLightTimer = 0;
 	private float deadLightTargetTime = 5.0f;
@@ -252,7 +253,7 @@ public partial class CGameController:MonoBehaviour
 	{
 		cube.ChangeSpeedX(tiltingSpeedX);
 		bool keyboardInput = true;
-	    if (keyboardInput)
+	    if (keyboardInput && !speedButtonHeld)
 	    {	
 			Vector3 dir = Vector3.zero;
 			dir.x = Input.acceleration.x;
@@ -392,6 +393,7 @@ public partial class CGameController:MonoBehaviour
 			return;
 		}
 		tiltingSpeedX = -speedTar;
+		speedButtonHeld = true;
 		print("LeftSpeedButtonDown");
 	}
 
@@ -402,6 +404,7 @@ public partial class CGameController:MonoBehaviour
 			return;
 		}
 		tiltingSpeedX = speedTar;
+		speedButtonHeld = true;
 	}
 
 	public void LefttSpeedButtonUp()
@@ -413,6 +416,7 @@ public partial class CGameController:MonoBehaviour
 		if(tiltingSpeedX < 0)
 		{
 			tiltingSpeedX = 0;
+			speedButtonHeld = false;
 		}
 		print("LeftSpeedButtonUp");
 	}
@@ -426,6 +430,7 @@ public partial class CGameController:MonoBehaviour
 		if(tiltingSpeedX > 0)
 		{
 			tiltingSpeedX = 0;
+			speedButtonHeld = false;
 	    }
 	}
 
@@ -489,6 +494,7 @@ public partial class CGameController:MonoBehaviour
 			cam.GetComponent<CCamFollow>().enabled = false;
 			isDeadInHacker = state == "hacker";
 			state = "over";
+			speedButtonHeld = false;
 			cube.canControl = false;
 			StartCoroutine(ShowDeadMenus());
 			StartCoroutine(ShowDeadAndMakeCubeDisappear());

@@ -223,7 +223,7 @@ public class CShopPage : MonoBehaviour {
 			this.goLeft.gameObject.SetActive (true);
 		}
 		
-		if (theIndex == charCoins.Length) {
+		if (theIndex == showingSequence [showingSequence.Count - 1]) {
 			this.goRight.gameObject.SetActive (false);
 		} else {
 			this.goRight.gameObject.SetActive (true);
