@@ -197,10 +197,10 @@ public class CCube : MonoBehaviour
         }
 
         // The shadow follows the body 0.2 units below it and copies its rotation.
-        Vector3 iwipos = myBody.position;
-        iwipos.y -= 0.2f;
+        Vector3 shadowPos = myBody.position;
+        shadowPos.y -= 0.2f;
         cubeShadow.rotation = myBody.rotation;
-        cubeShadow.position = iwipos;
+        cubeShadow.position = shadowPos;
 
         // leave moving platform.
         if (Mathf.Abs(rigidBody.velocity.y) > 0.2f && onMovePlat)
@@ -251,7 +251,6 @@ public class CCube : MonoBehaviour
             }
         }
 
-        SpriteRenderer sr = helmet.GetComponent<SpriteRenderer>();
         // The helmet sprite is shown exactly while at least one protection hit remains.
         if (helmetProtectionNum > 0)
         {
@@ -502,11 +501,6 @@ public class CCube : MonoBehaviour
         // Counted after the sound choice so 0 means first jump and 1 means second.
         currentJumpTime ++;
 
-
-        Vector2 vel2 = new Vector2(0 , 233 * rigidBody.gravityScale);
-        float inputX = (rigidBody.velocity.x > 0 ? 1 : -1);
-
-        inputX = -1f;
 
         rigidBody.MoveRotation(0);
         // Jump height comes from the game controller's v_cubeJumpSpeed, replacing any horizontal

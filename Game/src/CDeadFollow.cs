@@ -50,7 +50,6 @@ public class CDeadFollow : MonoBehaviour
 
         if (CGameController.Instance().state == "game" && isGoingDown == false)
         {
-            CCube cube = CGameController.Instance().cube;
             int score = CGameController.Instance().gameScore;
             // If the score rose by fewer than 2 since the last frame, every 0.5 seconds the wave
             // jumps up to 5 units below the camera's bottom edge, never moving it down.
@@ -91,12 +90,6 @@ public class CDeadFollow : MonoBehaviour
 
         if (isFollowing && CGameController.Instance().state != "over")
         {
-            Vector3 tarPos = CGameController.Instance().cube.transform.position;
-            tarPos.x = transform.position.x;
-            tarPos.z = transform.position.z;
-
-            Vector3 movingVec = new Vector3(0, speedY, 0);
-
             Vector3 tPos = transform.position;
 
             if (slowDownTimer <= 0f)

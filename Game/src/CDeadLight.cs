@@ -34,18 +34,18 @@ public class CDeadLight : MonoBehaviour
     IEnumerator LightUp()
     {
         yield return new WaitForSeconds(1f);
-        fs();
+        RaiseWaterPole();
         yield return new WaitForSeconds(0.5f);
-        ft();
+        RemoveSelf();
     }
 
-    void fs()
+    void RaiseWaterPole()
     {
         CGameController.Instance().CreateWaterpollAtX(transform.position.x);
     }
 
 
-    void ft()
+    void RemoveSelf()
     {
         Destroy(gameObject);
     }

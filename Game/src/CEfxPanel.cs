@@ -24,10 +24,8 @@ public class CEfxPanel : MonoBehaviour
     /// </summary>
     void EfxChanged()
     {
-        Transform t = transform.FindChild("MusicButton");
-        Transform t2 = transform.FindChild("SoundButton");
-        Button btnM = t.GetComponent< Button >();
-        Button btnS = t2.GetComponent< Button >();
+        Button btnM = transform.FindChild("MusicButton").GetComponent< Button >();
+        Button btnS = transform.FindChild("SoundButton").GetComponent< Button >();
         if (PersistentSingleton< CLogicController >.Instance.settingsData.soundOn)
         {
             btnS.image.sprite = soundOn;

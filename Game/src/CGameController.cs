@@ -567,13 +567,13 @@ public partial class CGameController:MonoBehaviour
 		GameObject oldCube = cube.gameObject;
 		// The new cube spawns at the view centre and grows from scale 0 to 0.6. The camera target
 		// is switched before the old cube is destroyed.
-		GameObject newCubeS=Instantiate(cubePrefab, ROHelper.ViewPortToWorldPosInCam(0.5f, 0.5f) , Quaternion.identity) as GameObject;
-		cube = newCubeS.GetComponent<CCube>();
-		newCubeS.transform.parent = this.transform.parent;
-		cam.GetComponent<CCamFollow>().target = newCubeS.transform;
+		GameObject newCube=Instantiate(cubePrefab, ROHelper.ViewPortToWorldPosInCam(0.5f, 0.5f) , Quaternion.identity) as GameObject;
+		cube = newCube.GetComponent<CCube>();
+		newCube.transform.parent = this.transform.parent;
+		cam.GetComponent<CCamFollow>().target = newCube.transform;
 		Destroy(oldCube);
-		newCubeS.transform.localScale = Vector2.zero;
-		newCubeS.transform.DOScale(0.6f, 0.3f).SetEase(Ease.OutBack);
+		newCube.transform.localScale = Vector2.zero;
+		newCube.transform.DOScale(0.6f, 0.3f).SetEase(Ease.OutBack);
 
 		if(state != "hacker")
 		{
@@ -654,12 +654,12 @@ public partial class CGameController:MonoBehaviour
 			Transform newLevel = generateLevelPlatform();
 			replaceTheChildHasSprite(newLevel);
 			
-			Collider2D li = newLevel.GetComponent<BoxCollider2D>();
+			Collider2D levelCollider = newLevel.GetComponent<BoxCollider2D>();
 			
 			Vector2 position = new Vector2(0, highestY);
 			Vector2 anchor = new Vector2(0, 0.0f);
 			
-			ROHelper.Set2DWorldPositionByCollider2DWithAnchor(li, position, anchor);
+			ROHelper.Set2DWorldPositionByCollider2DWithAnchor(levelCollider, position, anchor);
 			Vector3 localPosition = newLevel.localPosition;
 			localPosition.x = 0;
 			newLevel.localPosition = localPosition;
@@ -716,7 +716,7 @@ public partial class CGameController:MonoBehaviour
 		Vector2 leftPos = pos;
 		leftPos.x -= (length / 2.0f);
 		
-		Transform transLeft = Instantiate(deadLightPrefab, (Vector3)leftPos, Quaternion.identity) as Transform;
+		Transform transLeft = Instantiate(deadLightPrefab, leftPos, Quaternion.identity) as Transform;
 		CDeadLight deadLight =  transLeft.GetComponent<CDeadLight>();
 		deadLight.StartLight();
 
@@ -724,9 +724,9 @@ public partial class CGameController:MonoBehaviour
 
 	private void GenerateStone()
 	{
-		bool isLeft = (UnityEngine.Random.Range(0, 2) == 1 ? true : false);
+		bool isLeft = UnityEngine.Random.Range(0, 2) == 1;
 		Bounds bounds = ROHelper.ViewPortInCamWorldBounds(Camera.main);
-		float height = UnityEngine.Random.Range( bounds.min.y ,  bounds.max.y); ;
+		float height = UnityEngine.Random.Range( bounds.min.y ,  bounds.max.y);
 		createStoneAlert(height, isLeft ,0.9f);
 	}
 

@@ -67,7 +67,7 @@ public class CGameOverMenu : MonoBehaviour {
             if (UM_GameServiceManager.instance.ConnectionSate == UM_ConnectionState.CONNECTED)
             {
 
-                UM_GameServiceManager.instance.SubmitScore("best", (long)CGameController.Instance().gameScore);
+                UM_GameServiceManager.instance.SubmitScore("best", CGameController.Instance().gameScore);
             }
 
 			// A new coroutine starts on every call that beats the record, so repeated calls stack

@@ -15,7 +15,7 @@ public class CGiftPage : MonoBehaviour
     public Transform getCoinsText;
     public Transform RewardPagePrefab;
     public Transform coinsPrefab;
-    private Transform rwa;
+    private Transform rewardWindow;
 
     void Start()
     {
@@ -48,7 +48,7 @@ public class CGiftPage : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         PersistentSingleton<CLogicController>.Instance.uiController.UpdateCoinCountText();
 
-        Camera nav2guicam = ROHelper.getInstance().GetGUILayerCamera();
+        Camera guiCam = ROHelper.getInstance().GetGUILayerCamera();
         Vector3 screenpoint = GameObject.Find("CoinCount").GetComponent<RectTransform>().position;
 
         for (int i = 0; i < 10; ++i)
@@ -57,7 +57,7 @@ public class CGiftPage : MonoBehaviour
             // it.
             Vector3 viewportpoint = new Vector3(Random.Range(0.45f, 0.55f), Random.Range(0.2f, 0.4f), 2f);
 
-            Transform coin = Instantiate(coinsPrefab, nav2guicam.ViewportToWorldPoint(viewportpoint), Quaternion.identity) as Transform;
+            Transform coin = Instantiate(coinsPrefab, guiCam.ViewportToWorldPoint(viewportpoint), Quaternion.identity) as Transform;
             coin.DOMove(screenpoint, 0.5f, true).SetDelay(0.016f * i);
             coin.gameObject.SetActive(true);
 
@@ -67,13 +67,13 @@ public class CGiftPage : MonoBehaviour
         }
 
         {
-            rwa = Instantiate(RewardPagePrefab, RewardPagePrefab.position, Quaternion.identity) as Transform;
+            rewardWindow = Instantiate(RewardPagePrefab, RewardPagePrefab.position, Quaternion.identity) as Transform;
 
 
-            Text coin_amount = rwa.GetComponent<CRewardWindow>().rewardAmount;
-            Text coin_base_amount = rwa.GetComponent<CRewardWindow>().rewardBaseAmount;
-            Text title = rwa.GetComponent<CRewardWindow>().rewardTitle;
-            rwa.gameObject.SetActive(true);
+            Text coin_amount = rewardWindow.GetComponent<CRewardWindow>().rewardAmount;
+            Text coin_base_amount = rewardWindow.GetComponent<CRewardWindow>().rewardBaseAmount;
+            Text title = rewardWindow.GetComponent<CRewardWindow>().rewardTitle;
+            rewardWindow.gameObject.SetActive(true);
 
             float time_count = 2.5f;
             int step_freq = 20;
@@ -95,22 +95,22 @@ public class CGiftPage : MonoBehaviour
             title.GetComponent<RectTransform>().localScale = Vector3.one * 0.8f;
             title.text = LeanLocalization.GetTranslationText("Get");
             coin_base_amount.text = LeanLocalization.GetTranslationText("Base") + ":" + 0;
-            Vector2 oldpos = rwa.GetComponent<CRewardWindow>().rewardCoins.GetComponent<RectTransform>().anchoredPosition;
+            Vector2 oldpos = rewardWindow.GetComponent<CRewardWindow>().rewardCoins.GetComponent<RectTransform>().anchoredPosition;
             coin_amount.text = string.Empty + 0;
-            rwa.GetComponent<CRewardWindow>().rewardCoins.GetComponent<RectTransform>().anchoredPosition = new Vector2(oldpos.x, 0);
+            rewardWindow.GetComponent<CRewardWindow>().rewardCoins.GetComponent<RectTransform>().anchoredPosition = new Vector2(oldpos.x, 0);
 
             for (int i = 0; i < step_freq; i++)
             {
                 // Multiplying before dividing keeps the last step equal to base_coin_value instead
                 // of losing it to integer division.
-                cur_base_coin = (int)((i + 1) * base_coin_value / step_freq); 
+                cur_base_coin = (i + 1) * base_coin_value / step_freq;
                 cur_coin = (int)((i + 1) * step);
                 coin_base_amount.text = LeanLocalization.GetTranslationText("Base") +  ":" + cur_base_coin;
                 coin_amount.text = string.Empty + cur_coin;
                 yield return new WaitForSeconds(time_count / step_freq);
             }
 
-            rwa.GetComponent<CRewardWindow>().rewardCoins.GetComponent<RectTransform>().anchoredPosition = new Vector2(oldpos.x, -65f);
+            rewardWindow.GetComponent<CRewardWindow>().rewardCoins.GetComponent<RectTransform>().anchoredPosition = new Vector2(oldpos.x, -65f);
 
 
             Vector3 scale = closeButton.GetComponent<RectTransform>().localScale;
@@ -130,11 +130,11 @@ public class CGiftPage : MonoBehaviour
         }
     }
     /// <summary>
-    /// rwa is set only once GetGift reaches the reward window, so this needs that window to exist.
+    /// rewardWindow is set only once GetGift reaches the reward window, so this needs that window to exist.
     /// </summary>
     public void CloseButtonTapped()
     {
-        Destroy(rwa.gameObject);
+        Destroy(rewardWindow.gameObject);
         ROWindowsHelper.getInstance().DismissMenuAndLayBlackLayerNoAnimation(transform, false);
     }
 }

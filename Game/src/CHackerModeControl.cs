@@ -35,7 +35,7 @@ public class CHackerModeControl : MonoBehaviour {
     /// </summary>
     public void ShuffleLevel()
     {
-        Bounds compressed_view = ROHelper.ViewPortInCamWorldBounds(null);
+        Bounds view_bounds = ROHelper.ViewPortInCamWorldBounds(null);
 
         for (int i = 0; i < level.childCount; i++)
         {
@@ -58,15 +58,15 @@ public class CHackerModeControl : MonoBehaviour {
             {
                 // The 1-unit margins assume the view is over 4 units wide; otherwise the ranges
                 // invert.
-                platform_pos.x = Random.Range(compressed_view.min.x + 1.0f, compressed_view.center.x - 1.0f);
+                platform_pos.x = Random.Range(view_bounds.min.x + 1.0f, view_bounds.center.x - 1.0f);
             }
             else if (type == 1) 
             {
-                platform_pos.x = Random.Range(compressed_view.center.x + 1.0f, compressed_view.max.x - 1.0f);
+                platform_pos.x = Random.Range(view_bounds.center.x + 1.0f, view_bounds.max.x - 1.0f);
             }
             else
             {
-                platform_pos.x = Random.Range(compressed_view.min.x + 1.0f, compressed_view.max.x - 1.0f);
+                platform_pos.x = Random.Range(view_bounds.min.x + 1.0f, view_bounds.max.x - 1.0f);
             }
 
             platform.position = platform_pos;

@@ -17,10 +17,10 @@ public class CShopCoinPositionFixer : MonoBehaviour
 			timer = 0;
 			// Needs a parent holding a MeshRenderer, or this throws.
 			MeshRenderer meshR = transform.parent.GetComponent<MeshRenderer>();
-			Vector3 of = new Vector3(meshR.bounds.extents.x,0,0);
+			Vector3 offset = new Vector3(meshR.bounds.extents.x,0,0);
 			// Parent's left bounds edge: center x 100, extent 40 gives 60, then 45 after the
 			// 15-unit gap.
-			Vector3 pos = meshR.bounds.center - of;
+			Vector3 pos = meshR.bounds.center - offset;
 			pos.x -= 15f;
 			transform.position = pos;		
 		}
@@ -29,8 +29,8 @@ public class CShopCoinPositionFixer : MonoBehaviour
 	private IEnumerator UpdatePos() {
 		while (true) {
 			MeshRenderer meshR = transform.parent.GetComponent<MeshRenderer>();
-			Vector3 of = new Vector3(meshR.bounds.extents.x,0,0);
-			Vector3 pos = meshR.bounds.center - of;
+			Vector3 offset = new Vector3(meshR.bounds.extents.x,0,0);
+			Vector3 pos = meshR.bounds.center - offset;
 			pos.x -= 15f;
 			transform.position = pos;
 			yield return new WaitForSeconds(0.3f);
